@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using AxUnit.Runner.Core.MetaData;
+using AxUnit.Runner.Core.MetaData.CodeCoverage;
 using AxUnit.Runner.Core.Results.Coverage;
 using AxUnit.Runner.Core.Results.TestingResult;
 
@@ -55,7 +56,7 @@ namespace AxUnit.Runner.Core.Runner
 					{
 						// First throws if the bulk read returned no value for this case's result
 						// variable.
-						var status = results.First(r => r.Name == testCase.ResultVariable).Value;
+						var status = results.First(r => r.name == testCase.ResultVariable).value;
 						if (failedTestCases.TryGetValue(testCase.ID, out var failedTest))
 						{
 							var assertLocations = Match_FailedAssertLocations_To_CodeLocations(failedTest);
