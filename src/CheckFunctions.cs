@@ -9,7 +9,7 @@ namespace AxUnit.Runner.Core
    {
       public bool PingIp(IPAddress ip)
       {
-         var ping = new Ping();
+         using var ping = new Ping();
          // Ping.Send blocks until a reply arrives or its default timeout runs out; any status
          // other than Success counts as unreachable.
          var pingresult = ping.Send(ip);

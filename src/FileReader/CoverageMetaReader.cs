@@ -111,11 +111,13 @@ namespace AxUnit.Runner.Core.FileReader
             
             // The schema has an empty target namespace, so the metadata elements must not be
             // namespaced.
-            validationSettings.Schemas.Add("", XmlReader.Create(GetSchema()));
+            using (var schema = GetSchema())
+            using (var schemaReader = XmlReader.Create(schema))
+                validationSettings.Schemas.Add("", schemaReader);
             validationSettings.ValidationType = ValidationType.Schema;
             
-            var reader = XmlReader.Create(path2Xml, validationSettings);
-            doc.Load(reader);
+            using (var reader = XmlReader.Create(path2Xml, validationSettings))
+                doc.Load(reader);
 
             return doc;
         }

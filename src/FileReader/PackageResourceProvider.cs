@@ -37,9 +37,7 @@ namespace AxUnit.Runner.Core.FileReader
                 if ( metaInfoStream == null )
                     throw new ExpectedException(new System.IO.FileNotFoundException($"Could not find: {name}"), ErrorCodes.MetaDataFileNotFound);
                     
-                // The resource is opened a second time for the reader, and that second stream is
-                // not disposed here.
-                return readFn(package.TryOpenResource(name));
+                return readFn(metaInfoStream);
             }
         }
 

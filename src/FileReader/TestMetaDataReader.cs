@@ -110,12 +110,14 @@ namespace AxUnit.Runner.Core.FileReader
       XmlReaderSettings readerSettings = new XmlReaderSettings();
       // The empty namespace means the schema applies to documents whose elements have no
       // namespace.
-      readerSettings.Schemas.Add("", XmlReader.Create(GetTestCasesSchema()));
+      using (var schema = GetTestCasesSchema())
+      using (var schemaReader = XmlReader.Create(schema))
+        readerSettings.Schemas.Add("", schemaReader);
       readerSettings.ValidationType = ValidationType.Schema;
 
-      // The reader is not disposed here, and the caller keeps ownership of the stream.
-      var reader = XmlReader.Create(path2Xml, readerSettings);
-      doc.Load(reader);
+      // The caller keeps ownership of the stream; disposing the reader leaves it open.
+      using (var reader = XmlReader.Create(path2Xml, readerSettings))
+        doc.Load(reader);
 
       return doc;
     }
