@@ -86,13 +86,13 @@ namespace AxUnit.Runner.Core.FileReader
             var name = tracePointNode.GetAttribute("Name");
             var locations = tracePointNode.SelectNodes("Location")
                                           .Cast<XmlElement>()
-                                          .Select(ReadLocations);
+                                          .Select(ReadLocation);
 
             return new TracePoint(name, locations);
         }
 
-        // Reads locations from a xml node
-        private static CodeLocation ReadLocations(XmlElement locationNode)
+        // Reads a location from a xml node
+        private static CodeLocation ReadLocation(XmlElement locationNode)
         {
             var filename      = locationNode.GetAttribute("SourceName");
             var startLineAttr = locationNode.GetAttribute("StartLine");
@@ -104,7 +104,7 @@ namespace AxUnit.Runner.Core.FileReader
             return new CodeLocation(filename, startline, endline, 0, 0);
         }
 
-        private static XmlDocument ReadXmlDocument(Stream path2Xml)
+        private static XmlDocument ReadXmlDocument(Stream xmlStream)
         {
             var doc          = new XmlDocument();
             var validationSettings = new XmlReaderSettings();
@@ -116,7 +116,7 @@ namespace AxUnit.Runner.Core.FileReader
                 validationSettings.Schemas.Add("", schemaReader);
             validationSettings.ValidationType = ValidationType.Schema;
             
-            using (var reader = XmlReader.Create(path2Xml, validationSettings))
+            using (var reader = XmlReader.Create(xmlStream, validationSettings))
                 doc.Load(reader);
 
             return doc;
@@ -126,8 +126,8 @@ namespace AxUnit.Runner.Core.FileReader
         {
             // The schema is looked up in the calling assembly's resources. When no resource has
             // this name, null comes back.
-            var executingAssembly = Assembly.GetCallingAssembly();
-            return executingAssembly.GetManifestResourceStream("AxUnit.Runner.Core.Assets.CoverageMeta.xsd");
+            var callingAssembly = Assembly.GetCallingAssembly();
+            return callingAssembly.GetManifestResourceStream("AxUnit.Runner.Core.Assets.CoverageMeta.xsd");
         }
     }
 }

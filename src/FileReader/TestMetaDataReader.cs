@@ -103,7 +103,7 @@ namespace AxUnit.Runner.Core.FileReader
       return result;
     }
 
-    static XmlDocument ReadXmlDocument(Stream path2Xml)
+    static XmlDocument ReadXmlDocument(Stream xmlStream)
     {
       XmlDocument doc = new XmlDocument();
 
@@ -116,7 +116,7 @@ namespace AxUnit.Runner.Core.FileReader
       readerSettings.ValidationType = ValidationType.Schema;
 
       // The caller keeps ownership of the stream; disposing the reader leaves it open.
-      using (var reader = XmlReader.Create(path2Xml, readerSettings))
+      using (var reader = XmlReader.Create(xmlStream, readerSettings))
         doc.Load(reader);
 
       return doc;

@@ -120,13 +120,13 @@ namespace AxUnit.Runner.Core.Runner
 		/// </summary>
 		private static bool WaitUntil(Func<bool> successPredicate, long timeoutMillis)
 		{
-			var iterationCount = Stopwatch.StartNew();
+			var stopwatch = Stopwatch.StartNew();
 			while (true)
 			{
 				if (successPredicate()) 
 					return true;
 
-				if (timeoutMillis < iterationCount.ElapsedMilliseconds) 
+				if (timeoutMillis < stopwatch.ElapsedMilliseconds) 
 					return false;
 				
 				Thread.Sleep(50);

@@ -57,7 +57,7 @@ namespace AxUnit.Runner.Core.Writer
                   .SelectMany(d => d.locations.Select(l => new { hitTimes = d.hitTimes, location = l.StartLine }))
                   .ToList();
 
-                  dataTriplets.ForEach(dae => WriteLineHintElement(dae.location, dae.hitTimes));
+                  dataTriplets.ForEach(dae => WriteLineHitElement(dae.location, dae.hitTimes));
                   WriteLineNumbersElement(dataTriplets.Count);
                   WriteLineNumbersHitElement(dataTriplets.Count(d => d.hitTimes > 0));
 
@@ -118,7 +118,7 @@ namespace AxUnit.Runner.Core.Writer
          WriteLine($"LH:{number}");
       }
 
-      private void WriteLineHintElement(int lineNumber, int count)
+      private void WriteLineHitElement(int lineNumber, int count)
       {
          WriteLine($"DA:{lineNumber},{count}");
       }

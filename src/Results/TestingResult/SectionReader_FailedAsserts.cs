@@ -196,9 +196,9 @@ namespace AxUnit.Runner.Core.Results.TestingResult
         /// Returns the byte size of one value of the given type. A type that has an id but no
         /// length here, such as CHAR, throws at this point.
         /// </summary>
-        private int GetDataLength(string dataTypeId)
+        private int GetDataLength(string dataType)
         {
-            switch( dataTypeId )
+            switch( dataType )
             {
                 case unknown:
                     return 0;
