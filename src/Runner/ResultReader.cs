@@ -29,7 +29,7 @@ namespace AxUnit.Runner.Core.Runner
 			// The controller counts executed test cases; the run is finished once that count
 			// reaches the number of known test cases.
 			var testsFinished = ValueAccess.Reader.ReadInt16(TestMeta.TestCasesMetaData.TestCasesExecutedVariable);
-			return (int)testsFinished >= TestMeta.TestCasesMetaData.TestsMetaInformation.Count;
+			return testsFinished >= TestMeta.TestCasesMetaData.TestsMetaInformation.Count;
 		}
 
 		public IEnumerable<FailedTest> GetFailedTests()

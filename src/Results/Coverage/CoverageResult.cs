@@ -28,7 +28,7 @@ namespace AxUnit.Runner.Core.Results.Coverage
         /// </summary>
         public float CalculateCoveragePercentage()
         {
-            var numberOfCoveredTP = (float)TracePointResults.Count(t => t.Covered);
+            var numberOfCoveredTP = TracePointResults.Count(t => t.Covered);
             float count = TracePointResults.Count;
             return numberOfCoveredTP / count * 100f;
         }
